@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using RokettoLaunch;
+using RokettoLaunch.Models;
+using RokettoLaunch.Windows.Forms;
+using RyzStudio.Windows.ThemedForms.ButtonTextBox;
+using RyzStudio.Windows.TileForms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Launch.Tests
+{
+    /// <summary>
+    /// Runs the program as Program.Main does, on its own UI thread, and drives it from the test.
+    /// </summary>
+    internal sealed class App : IDisposable
+    {
+        /// <summary>
+        /// One UI thread runs every program in turn: Mono posts all await continuations to the
+        /// first thread that had a message loop.
+        /// </summary>
+        private static readonly BlockingCollection<Action> programs = new BlockingCollection<Action>();
+        private readonly ManualResetEventSlim ended = new ManualResetEventSlim();
+
+        static App()
+        {
+            var thread = new Thread(() =>
+            {
+                foreach (Action program in programs.GetConsumingEnumerable())
+                    program();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public App()
+        {
+            Wait(() => Find<MainForm>() == null);
+            programs.Add(() =>
+            {
+                typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
+                ended.Set();
+            });
+            Wait(() => Find<MainForm>()?.CurrentSession != null);
+            Form = Find<MainForm>();
+        }
+
+        public MainForm Form { get; }
+
+        public bool Ended => ended.IsSet;
+
+        public static T Get<T>(object target, string name) => (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(target);
+
+        public T Get<T>(string name) => Get<T>(Form, name);
+
+        public static T Find<T>(Func<T, bool> match = null) where T : Form
+        {
+            try
+            {
+                return Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && (match == null || match(x)));
+            }
+            catch (InvalidOperationException)
+            {
+                return null;
+            }
+        }
+
+        public static void Wait(Func<bool> done, int seconds = 15)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(seconds); !done(); Thread.Sleep(25))
+            {
+                if (DateTime.Now > end)
+                    throw new TimeoutException();
+            }
+        }
+
+        /// <summary>
+        /// Clicks a menu item without waiting, as it may open a modal dialog.
+        /// </summary>
+        public void Click(string item) => Form.BeginInvoke(new MethodInvoker(() => Get<ToolStripItem>(item).PerformClick()));
+
+        public void On(Action action) => Form.Invoke(action);
+
+        public R On<R>(Func<R> func) => (R)Form.Invoke(func);
+
+        /// <summary>
+        /// Waits for a dialog of type T and acts on it on its own thread.
+        /// </summary>
+        public static T Answer<T>(Action<T> action, Func<T, bool> match = null) where T : Form
+        {
+            T form = null;
+            Wait(() => (form = Find(match)) != null);
+            form.Invoke(new MethodInvoker(() => action(form)));
+            return form;
+        }
+
+        public object Call(string method, params object[] args) => On(() => Form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, args));
+
+        public List<TileContainer> Groups => On(() => Get<FlowLayoutPanel>("flowLayoutPanel1").Controls.OfType<TileContainer>().ToList());
+
+        public static List<TilePanel> Tiles(TileContainer group) => (List<TilePanel>)group.Invoke(new Func<List<TilePanel>>(() => group.Controls.OfType<TilePanel>().ToList()));
+
+        public static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(x => All(x).Prepend(x));
+
+        /// <summary>
+        /// Presses a button of a shown dialog (a message box, a file dialog) by its text.
+        /// </summary>
+        public static string Press(string caption, string button)
+        {
+            string text = null;
+            Answer<Form>(f =>
+            {
+                text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f);
+                f.BeginInvoke(new MethodInvoker(All(f).OfType<Button>().First(x => x.Text.Replace("&", "") == button).PerformClick));
+            }, f => f.Text == caption);
+            Wait(() => Find<Form>(f => f.Text == caption) == null);
+            return text;
+        }
+
+        /// <summary>
+        /// Answers the open or save file dialog with a file name.
+        /// </summary>
+        public static void ChooseFile(string filename)
+        {
+            Answer<Form>(f =>
+            {
+                f.Controls.OfType<ComboBox>().First(x => x.DropDownStyle == ComboBoxStyle.DropDown).Text = filename;
+                ((Button)f.AcceptButton).PerformClick();
+            }, f => f.GetType().Name == "DialogForm");
+        }
+
+        public void Open(string filename)
+        {
+            Click("openToolStripMenuItem");
+            ChooseFile(filename);
+            Wait(() => Form.Text.StartsWith(Path.GetFileNameWithoutExtension(filename)));
+        }
+
+        /// <summary>
+        /// A real pointer action through xdotool at a point of a control, e.g. "click 3".
+        /// </summary>
+        public static void Mouse(Control control, int x, int y, string action)
+        {
+            Point p = (Point)control.Invoke(new Func<Point>(() => control.PointToScreen(new Point(x, y))));
+            Run("xdotool", $"mousemove --sync {p.X} {p.Y} {action}");
+        }
+
+        /// <summary>
+        /// Opens a control's context menu with a right click and clicks one of MainForm's items in it.
+        /// </summary>
+        public void Menu(Control control, string item)
+        {
+            Mouse(control, 10, 10, "click 3");
+            Wait(() => On(() => control.ContextMenuStrip.Visible));
+            Click(item);
+        }
+
+        public static string Run(string filename, string arguments)
+        {
+            var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(filename, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return output;
+        }
+
+        /// <summary>
+        /// Writes a session file into a new folder.
+        /// </summary>
+        public static string Write(AppOptions session, string name = "s.json")
+        {
+            string filename = Temp(name);
+            Directory.CreateDirectory(Path.GetDirectoryName(filename));
+            File.WriteAllText(filename, JsonSerializer.Serialize(session));
+            return filename;
+        }
+
+        /// <summary>
+        /// A session of two groups: "One" (6 x 2) with a plain tile at (3, 1) and a folder tile at
+        /// (0, 0), and an empty "Two" (4 x 1); with a hotkey, Ctrl + F5.
+        /// </summary>
+        public static AppOptions Sample() => new AppOptions
+        {
+            TilesPerRow = 6,
+            HideOnExecute = false,
+            ShowToggleHotkey = new ThKeyCodeTextBox.Results { Key = Keys.Control | Keys.F5, ModifierCode = 2, KeyCode = (int)Keys.F5 },
+            Groups =
+            {
+                new TileGroupModel
+                {
+                    Title = "One",
+                    IsExpanded = true,
+                    GridSize = new Size(6, 2),
+                    Items =
+                    {
+                        new TileModel { Title = "Tool", ProcessFilename = "/bin/true", ProcessArgument = "-x", Position = new Point(3, 1) },
+                        new TileModel { Title = "Folder", IsGroup = true, Items = { new TileModel { Title = "Inner", ProcessFilename = "/bin/echo" } } }
+                    }
+                },
+                new TileGroupModel { Title = "Two", IsExpanded = true, GridSize = new Size(4, 1) }
+            }
+        };
+
+        /// <summary>
+        /// A script that writes "NAME|working directory|arguments" to out.txt beside it.
+        /// </summary>
+        public static string Script(string folder, string name = "tool.sh")
+        {
+            Directory.CreateDirectory(folder);
+            string filename = Path.Combine(folder, name);
+            File.WriteAllText(filename, $"#!/bin/sh\necho \"{name}|$PWD|$*\" > \"{folder}/out.txt\"\n");
+            Run("chmod", $"+x \"{filename}\"");
+            return filename;
+        }
+
+        public static string Temp(string name = "") => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), name);
+
+        public void Dispose()
+        {
+            if (!Ended)
+                On(() => Form.Dispose());
+            ended.Wait(10000);
+        }
+    }
+}
