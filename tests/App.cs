@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -24,38 +23,42 @@ namespace Launch.Tests
     /// </summary>
     internal sealed class App : IDisposable
     {
-        /// <summary>
-        /// One UI thread runs every program in turn: Mono posts all await continuations to the
-        /// first thread that had a message loop.
-        /// </summary>
-        private static readonly BlockingCollection<Action> programs = new BlockingCollection<Action>();
         private readonly ManualResetEventSlim ended = new ManualResetEventSlim();
 
-        static App()
+        /// <summary>
+        /// Each program runs on a UI thread of its own. Mono's own synchronization context posts
+        /// every await continuation to the first UI thread the process had, so each thread gets one
+        /// that posts to itself.
+        /// </summary>
+        public App()
         {
             var thread = new Thread(() =>
             {
-                foreach (Action program in programs.GetConsumingEnumerable())
-                    program();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(new UiContext());
+                typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
+                ended.Set();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
+            Wait(() => (Form = Find<MainForm>(x => x.CurrentSession != null)) != null);
         }
 
-        public App()
+        private sealed class UiContext : SynchronizationContext
         {
-            Wait(() => Find<MainForm>() == null);
-            programs.Add(() =>
-            {
-                typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
-                ended.Set();
-            });
-            Wait(() => Find<MainForm>()?.CurrentSession != null);
-            Form = Find<MainForm>();
+            private readonly Control marshal = new Control();
+
+            public UiContext() => marshal.CreateControl();
+
+            public override void Post(SendOrPostCallback d, object state) => marshal.BeginInvoke(d, state);
+
+            public override void Send(SendOrPostCallback d, object state) => marshal.Invoke(d, state);
+
+            public override SynchronizationContext CreateCopy() => this;
         }
 
-        public MainForm Form { get; }
+        public MainForm Form { get; private set; }
 
         public bool Ended => ended.IsSet;
 
@@ -118,12 +121,13 @@ namespace Launch.Tests
         public static string Press(string caption, string button)
         {
             string text = null;
-            Answer<Form>(f =>
+            Form form = Answer<Form>(f =>
             {
                 text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f);
                 f.BeginInvoke(new MethodInvoker(All(f).OfType<Button>().First(x => x.Text.Replace("&", "") == button).PerformClick));
             }, f => f.Text == caption);
-            Wait(() => Find<Form>(f => f.Text == caption) == null);
+            // The dialog's own message loop has ended once it has left OpenForms.
+            Wait(() => Find<Form>(f => f == form) == null && !Application.OpenForms.Cast<Form>().Contains(form));
             return text;
         }
 
@@ -152,16 +156,18 @@ namespace Launch.Tests
         public static void Mouse(Control control, int x, int y, string action)
         {
             Point p = (Point)control.Invoke(new Func<Point>(() => control.PointToScreen(new Point(x, y))));
-            Run("xdotool", $"mousemove --sync {p.X} {p.Y} {action}");
+            Run("xdotool", $"mousemove 0 0 mousemove --sync {p.X} {p.Y} {action}");
         }
 
         /// <summary>
-        /// Opens a control's context menu with a right click and clicks one of MainForm's items in it.
+        /// Opens a control's context menu with a right click and clicks one of MainForm's items in it,
+        /// which closes the menu first as a click on it does.
         /// </summary>
         public void Menu(Control control, string item)
         {
             Mouse(control, 10, 10, "click 3");
             Wait(() => On(() => control.ContextMenuStrip.Visible));
+            On(() => control.ContextMenuStrip.Close(ToolStripDropDownCloseReason.ItemClicked));
             Click(item);
         }
 
@@ -226,9 +232,17 @@ namespace Launch.Tests
 
         public void Dispose()
         {
-            if (!Ended)
-                On(() => Form.Dispose());
-            ended.Wait(10000);
+            if (Ended)
+                return;
+            // Exit asks first about unsaved changes; the answer is No.
+            Wait(() => !Get<bool>("_isBusy"));
+            Click("exitToolStripMenuItem1");
+            Wait(() =>
+            {
+                Button no = Find<Form>(f => f.Text == "Save session")?.Controls.OfType<Button>().FirstOrDefault(x => x.Text.Replace("&", "") == "No");
+                no?.BeginInvoke(new MethodInvoker(no.PerformClick));
+                return Ended;
+            });
         }
     }
 }

@@ -1,0 +1,173 @@
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Windows.Forms;
+using RokettoLaunch.Models;
+using RyzStudio.Windows.TileForms;
+using Xunit;
+
+namespace Launch.Tests
+{
+    public class GroupTests
+    {
+        private static AppOptions ThreeGroups() => new AppOptions
+        {
+            Groups = { new TileGroupModel { Title = "A", IsExpanded = true, GridSize = new Size(4, 1) }, new TileGroupModel { Title = "B", IsExpanded = true, GridSize = new Size(4, 1) }, new TileGroupModel { Title = "C", IsExpanded = true, GridSize = new Size(4, 1) } }
+        };
+
+        [Fact]
+        public void GroupMenuMovesAndRemovesTheGroupItWasOpenedOn()
+        {
+            string session = App.Write(ThreeGroups());
+            using var app = new App();
+            app.Open(session);
+            string Order() => string.Join("", app.Groups.Select(x => x.Title));
+            void Command(string title, string item, string order)
+            {
+                app.Menu(app.Groups.First(x => x.Title == title), item);
+                App.Wait(() => Order() == order);
+            }
+            Command("C", "topToolStripMenuItem", "CAB");
+            Command("C", "downToolStripMenuItem", "ACB");
+            Command("A", "bottomToolStripMenuItem", "CBA");
+            Command("B", "upToolStripMenuItem", "BCA");
+            Command("C", "removeToolStripMenuItem", "BA");
+
+            app.Click("saveToolStripMenuItem");
+            App.Press("Save session", "OK");
+            Assert.Equal(new[] { "B", "A" }, JsonSerializer.Deserialize<AppOptions>(File.ReadAllText(session)).Groups.Select(x => x.Title));
+        }
+
+        [Fact]
+        public void AddGroupAddsAnEmptyGroupOneRowHigh()
+        {
+            using var app = new App();
+            app.Click("addGroupToolStripMenuItem");
+            App.Wait(() => app.Groups.Count == 1);
+            var group = app.Groups[0];
+            Assert.Equal(new Size(8, 1), ((TileGroupModel)group.Tag).GridSize);
+            Assert.Equal(new Size(8 * 74 - 4, 24 + 70 + 4), group.Size);
+            Assert.Empty(App.Tiles(group));
+        }
+
+        [Fact]
+        public void MiddleClickAddsANewTileAtTheNextFreeCell()
+        {
+            using var app = new App();
+            app.Open(App.Write(App.Sample()));
+            var group = app.Groups[0];
+            App.Mouse(group, 5 * 74 + 35, 24 + 35, "click 2");
+            App.Wait(() => App.Tiles(group).Count == 3);
+            var tile = App.Tiles(group)[2];
+            Assert.Equal("New Tile", tile.Title);
+            Assert.Equal(new Point(1, 0), app.On(() => group.GetCoord(tile)));
+        }
+
+        [Fact]
+        public void RowCommandsChangeTheHeightButKeepRowsThatHoldTiles()
+        {
+            using var app = new App();
+            app.Open(App.Write(App.Sample()));
+            var one = app.Groups[0];
+            var two = app.Groups[1];
+            int height = 24 + 2 * 74 - 4;
+            void Row(TileContainer group, string item, int expected)
+            {
+                app.Menu(group, item);
+                App.Wait(() => group.Height == expected);
+            }
+            Row(one, "addRowToolStripMenuItem", height + 74);
+            Row(one, "removeRowToolStripMenuItem", height);
+            // Row 2 holds a tile, and one row is the least.
+            Row(one, "removeRowToolStripMenuItem", height);
+            Row(two, "removeRowToolStripMenuItem", two.Height);
+        }
+
+        [Fact]
+        public void DuplicateAddsACopyOfTheGroupWithItsTilesBelow()
+        {
+            using var app = new App();
+            app.Open(App.Write(App.Sample()));
+            app.Menu(app.Groups[0], "toolStripMenuItem5");
+            App.Wait(() => app.Groups.Count == 3);
+            var copy = app.Groups[2];
+            Assert.Equal("One", copy.Title);
+            Assert.Equal(app.Groups[0].Size, copy.Size);
+            Assert.Equal(new[] { new Point(3, 1), new Point(0, 0) }, App.Tiles(copy).Select(x => app.On(() => copy.GetCoord(x))));
+            Assert.NotSame(app.Groups[0].Tag, copy.Tag);
+        }
+
+        [Fact]
+        public void TileMenuDuplicatesIntoTheNextFreeCellAndRemoves()
+        {
+            using var app = new App();
+            app.Open(App.Write(App.Sample()));
+            var group = app.Groups[0];
+            app.Menu(App.Tiles(group)[0], "toolStripMenuItem6");
+            App.Wait(() => App.Tiles(group).Count == 3);
+            var copy = App.Tiles(group)[2];
+            Assert.Equal(("Tool", "/bin/true", new Point(1, 0)), (copy.Title, copy.ModelInfo.ProcessFilename, app.On(() => group.GetCoord(copy))));
+            Assert.NotSame(App.Tiles(group)[0].ModelInfo, copy.ModelInfo);
+
+            var original = App.Tiles(group)[0];
+            app.Menu(original, "removeToolStripMenuItem1");
+            App.Wait(() => App.Tiles(group).Count == 2);
+            Assert.DoesNotContain(original, App.Tiles(group));
+        }
+
+        [Fact]
+        public void ShiftDragMovesATileToAFreeCellOnlyAndSaveWritesIt()
+        {
+            string session = App.Write(App.Sample());
+            using var app = new App();
+            app.Open(session);
+            var group = app.Groups[0];
+            var tile = App.Tiles(group)[0];
+            void Drag(int dx, int dy) => App.Mouse(tile, 35, 35, $"keydown shift mousedown 1 mousemove_relative --sync 10 0 mousemove_relative --sync {dx - 10} {dy} mouseup 1 keyup shift");
+
+            // (3, 1) to the taken (0, 0) goes back; to the free (5, 0) stays.
+            Drag(-3 * 74, -74);
+            App.Wait(() => app.On(() => group.GetCoord(tile)) == new Point(3, 1));
+            Drag(2 * 74, -74);
+            App.Wait(() => app.On(() => group.GetCoord(tile)) == new Point(5, 0));
+
+            app.Get<RyzStudio.Windows.Forms.FileSessionManager>("_fileSessionManager").HasChanged = true;
+            app.Click("saveToolStripMenuItem");
+            App.Press("Save session", "OK");
+            Assert.Contains(JsonSerializer.Deserialize<AppOptions>(File.ReadAllText(session)).Groups[0].Items, x => x.Title == "Tool" && x.Position == new Point(5, 0));
+        }
+
+        [Fact]
+        public void DroppedFilesSetAPlainTileAndFillAFolderTile()
+        {
+            string script = App.Script(App.Temp());
+            string exe = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Launch.exe");
+            using var app = new App();
+            app.Open(App.Write(App.Sample()));
+            var tiles = App.Tiles(app.Groups[0]);
+            void Drop(Control tile, params string[] files) => app.On(() => tile.GetType().GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tile, new object[] { new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link) }));
+
+            Drop(tiles[0], exe, script);
+            Assert.Equal(("Launch", exe), (tiles[0].Title, tiles[0].ModelInfo.ProcessFilename));
+            Drop(tiles[0], script);
+            Assert.Equal(("tool.sh", script), (tiles[0].Title, tiles[0].ModelInfo.ProcessFilename));
+
+            Drop(tiles[1], exe, script);
+            Assert.Equal(new[] { "Inner", "Launch", "tool.sh" }, tiles[1].LeftContextMenuStrip.Items.Cast<ToolStripItem>().Select(x => x.Text));
+        }
+
+        [Fact]
+        public void ClosedGroupShowsOnlyItsBarUntilItIsClicked()
+        {
+            var session = App.Sample();
+            session.Groups[1].IsExpanded = false;
+            using var app = new App();
+            app.Open(App.Write(session));
+            var group = app.Groups[1];
+            Assert.True(group.Height < 70);
+            App.Mouse(group, 10, 10, "click 1");
+            App.Wait(() => group.Height == 24 + 70);
+        }
+    }
+}
