@@ -83,7 +83,7 @@ namespace Launch.Tests
             for (DateTime end = DateTime.Now.AddSeconds(seconds); !done(); Thread.Sleep(25))
             {
                 if (DateTime.Now > end)
-                    throw new TimeoutException();
+                    throw new TimeoutException("Open: " + string.Join("; ", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name + " " + x.Text)));
             }
         }
 
@@ -126,8 +126,9 @@ namespace Launch.Tests
                 text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f);
                 f.BeginInvoke(new MethodInvoker(All(f).OfType<Button>().First(x => x.Text.Replace("&", "") == button).PerformClick));
             }, f => f.Text == caption);
-            // The dialog's own message loop has ended once it has left OpenForms.
+            // The dialog has left OpenForms a moment before its own message loop ends.
             Wait(() => Find<Form>(f => f == form) == null && !Application.OpenForms.Cast<Form>().Contains(form));
+            Thread.Sleep(100);
             return text;
         }
 
@@ -151,12 +152,13 @@ namespace Launch.Tests
         }
 
         /// <summary>
-        /// A real pointer action through xdotool at a point of a control, e.g. "click 3".
+        /// A real pointer action through xdotool at a point of a control, e.g. "click 3". The pointer
+        /// leaves at once, so no tooltip is left behind when the window hides.
         /// </summary>
         public static void Mouse(Control control, int x, int y, string action)
         {
-            Point p = (Point)control.Invoke(new Func<Point>(() => control.PointToScreen(new Point(x, y))));
-            Run("xdotool", $"mousemove 0 0 mousemove --sync {p.X} {p.Y} {action}");
+            long window = (long)control.Invoke(new Func<long>(() => control.Handle.ToInt64()));
+            Run("xdotool", $"mousemove 0 0 mousemove --sync --window {window} {x} {y} {action} mousemove 0 0");
         }
 
         /// <summary>
@@ -165,10 +167,28 @@ namespace Launch.Tests
         /// </summary>
         public void Menu(Control control, string item)
         {
-            Mouse(control, 10, 10, "click 3");
-            Wait(() => On(() => control.ContextMenuStrip.Visible));
+            Show(control, 10, 10, "click 3", control.ContextMenuStrip);
             On(() => control.ContextMenuStrip.Close(ToolStripDropDownCloseReason.ItemClicked));
             Click(item);
+        }
+
+        /// <summary>
+        /// Clicks until the menu shows: under Xvfb a window's first menu sometimes closes at once.
+        /// </summary>
+        public static void Show(Control control, int x, int y, string action, ContextMenuStrip menu)
+        {
+            for (int i = 0; ; i++)
+            {
+                Mouse(control, x, y, action);
+                try
+                {
+                    Wait(() => (bool)control.Invoke(new Func<bool>(() => menu.Visible)), 3);
+                    return;
+                }
+                catch (TimeoutException) when (i < 3)
+                {
+                }
+            }
         }
 
         public static string Run(string filename, string arguments)

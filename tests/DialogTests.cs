@@ -101,8 +101,7 @@ namespace Launch.Tests
             App.Answer<EditTileFolderForm>(Ok);
             App.Wait(() => App.Tiles(group).Count == 1);
             var tile = App.Tiles(group)[0];
-            App.Mouse(tile, 35, 35, "click 1");
-            App.Wait(() => app.On(() => tile.LeftContextMenuStrip.Visible));
+            App.Show(tile, 35, 35, "click 1", tile.LeftContextMenuStrip);
             Assert.Equal(("Tools", "First"), (tile.Title, app.On(() => tile.LeftContextMenuStrip.Items[0].Text)));
             app.On(() => tile.LeftContextMenuStrip.Close());
 

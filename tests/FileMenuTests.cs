@@ -51,9 +51,7 @@ namespace Launch.Tests
             Assert.False(save.Enabled);
 
             app.Click("addGroupToolStripMenuItem");
-            App.Wait(() => app.Groups.Count == 2);
-            app.Call("menuStrip1_MenuActivate", null, null);
-            Assert.True(save.Enabled);
+            App.Wait(() => app.Call("menuStrip1_MenuActivate", null, null) == null && save.Enabled);
             app.Click("saveToolStripMenuItem");
             Assert.Equal("Session saved!", App.Press("Save session", "OK"));
             Assert.Equal(2, JsonSerializer.Deserialize<AppOptions>(File.ReadAllText(target)).Groups.Count);

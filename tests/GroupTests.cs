@@ -90,7 +90,7 @@ namespace Launch.Tests
             using var app = new App();
             app.Open(App.Write(App.Sample()));
             app.Menu(app.Groups[0], "toolStripMenuItem5");
-            App.Wait(() => app.Groups.Count == 3);
+            App.Wait(() => app.Groups.Count == 3 && App.Tiles(app.Groups[2]).Count == 2);
             var copy = app.Groups[2];
             Assert.Equal("One", copy.Title);
             Assert.Equal(app.Groups[0].Size, copy.Size);

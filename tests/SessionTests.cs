@@ -112,8 +112,7 @@ namespace Launch.Tests
             app.Open(App.Write(session));
             var folderTile = App.Tiles(app.Groups[0])[1];
 
-            App.Mouse(folderTile, 35, 35, "click 1");
-            App.Wait(() => app.On(() => folderTile.LeftContextMenuStrip.Visible));
+            App.Show(folderTile, 35, 35, "click 1", folderTile.LeftContextMenuStrip);
             app.On(() => folderTile.LeftContextMenuStrip.Items[0].PerformClick());
             App.Wait(() => File.Exists(Path.Combine(Path.GetDirectoryName(script), "out.txt")));
         }

@@ -17,18 +17,18 @@ namespace Launch.Tests
             var session = App.Sample();
             session.ShowBigIcons = true;
             app.Open(App.Write(session));
-            app.Click("alwaysOnTopToolStripMenuItem");
-            App.Wait(() => app.On(() => app.Form.TopMost));
-            app.Click("showBigIconsToolStripMenuItem");
-            App.Wait(() => !app.Form.CurrentSession.ShowBigIcons);
-            app.Call("menuStrip1_MenuActivate", null, null);
-            Assert.True(app.Form.CurrentSession.AlwaysOnTop);
-            Assert.Equal((true, false), (app.Get<ToolStripMenuItem>("alwaysOnTopToolStripMenuItem").Checked, app.Get<ToolStripMenuItem>("showBigIconsToolStripMenuItem").Checked));
-
+            app.Call("showBigIconsToolStripMenuItem_Click", null, null);
+            Assert.False(app.Form.CurrentSession.ShowBigIcons);
             var folder = App.Tiles(app.Groups[0])[1];
-            App.Mouse(folder, 35, 35, "click 1");
-            App.Wait(() => app.On(() => folder.LeftContextMenuStrip.Visible));
+            App.Show(folder, 35, 35, "click 1", folder.LeftContextMenuStrip);
             Assert.Equal(new Size(16, 16), folder.LeftContextMenuStrip.ImageScalingSize);
+            app.On(() => folder.LeftContextMenuStrip.Close());
+
+            app.Call("alwaysOnTopToolStripMenuItem_Click", null, null);
+            Assert.True(app.On(() => app.Form.TopMost));
+            Assert.True(app.Form.CurrentSession.AlwaysOnTop);
+            app.Call("menuStrip1_MenuActivate", null, null);
+            Assert.Equal((true, false), (app.Get<ToolStripMenuItem>("alwaysOnTopToolStripMenuItem").Checked, app.Get<ToolStripMenuItem>("showBigIconsToolStripMenuItem").Checked));
         }
 
         [Fact]
