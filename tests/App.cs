@@ -25,11 +25,8 @@ namespace Launch.Tests
     {
         private readonly ManualResetEventSlim ended = new ManualResetEventSlim();
 
-        /// <summary>
-        /// Each program runs on a UI thread of its own. Mono's own synchronization context posts
-        /// every await continuation to the first UI thread the process had, so each thread gets one
-        /// that posts to itself.
-        /// </summary>
+        // Each program gets a UI thread of its own with a context that posts to it: Mono's posts
+        // every await continuation to the first UI thread the process had.
         public App()
         {
             var thread = new Thread(() =>
@@ -62,7 +59,7 @@ namespace Launch.Tests
 
         public bool Ended => ended.IsSet;
 
-        public static T Get<T>(object target, string name) => (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(target);
+        public static T Get<T>(object target, string name) => (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 
         public T Get<T>(string name) => Get<T>(Form, name);
 
@@ -83,22 +80,17 @@ namespace Launch.Tests
             for (DateTime end = DateTime.Now.AddSeconds(seconds); !done(); Thread.Sleep(25))
             {
                 if (DateTime.Now > end)
-                    throw new TimeoutException("Open: " + string.Join("; ", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name + " " + x.Text)));
+                    throw new TimeoutException();
             }
         }
 
-        /// <summary>
-        /// Clicks a menu item without waiting, as it may open a modal dialog.
-        /// </summary>
+        // Clicks a menu item without waiting, as it may open a modal dialog.
         public void Click(string item) => Form.BeginInvoke(new MethodInvoker(() => Get<ToolStripItem>(item).PerformClick()));
 
         public void On(Action action) => Form.Invoke(action);
 
         public R On<R>(Func<R> func) => (R)Form.Invoke(func);
 
-        /// <summary>
-        /// Waits for a dialog of type T and acts on it on its own thread.
-        /// </summary>
         public static T Answer<T>(Action<T> action, Func<T, bool> match = null) where T : Form
         {
             T form = null;
@@ -115,9 +107,7 @@ namespace Launch.Tests
 
         public static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(x => All(x).Prepend(x));
 
-        /// <summary>
-        /// Presses a button of a shown dialog (a message box, a file dialog) by its text.
-        /// </summary>
+        // Presses a dialog's button by its text and gives a message box's text.
         public static string Press(string caption, string button)
         {
             string text = null;
@@ -126,15 +116,12 @@ namespace Launch.Tests
                 text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f);
                 f.BeginInvoke(new MethodInvoker(All(f).OfType<Button>().First(x => x.Text.Replace("&", "") == button).PerformClick));
             }, f => f.Text == caption);
-            // The dialog has left OpenForms a moment before its own message loop ends.
+            // It leaves OpenForms a moment before its message loop ends.
             Wait(() => Find<Form>(f => f == form) == null && !Application.OpenForms.Cast<Form>().Contains(form));
             Thread.Sleep(100);
             return text;
         }
 
-        /// <summary>
-        /// Answers the open or save file dialog with a file name.
-        /// </summary>
         public static void ChooseFile(string filename)
         {
             Answer<Form>(f =>
@@ -151,20 +138,14 @@ namespace Launch.Tests
             Wait(() => Form.Text.StartsWith(Path.GetFileNameWithoutExtension(filename)));
         }
 
-        /// <summary>
-        /// A real pointer action through xdotool at a point of a control, e.g. "click 3". The pointer
-        /// leaves at once, so no tooltip is left behind when the window hides.
-        /// </summary>
+        // A pointer action through xdotool, e.g. "click 3"; the pointer leaves at once.
         public static void Mouse(Control control, int x, int y, string action)
         {
             long window = (long)control.Invoke(new Func<long>(() => control.Handle.ToInt64()));
             Run("xdotool", $"mousemove 0 0 mousemove --sync --window {window} {x} {y} {action} mousemove 0 0");
         }
 
-        /// <summary>
-        /// Opens a control's context menu with a right click and clicks one of MainForm's items in it,
-        /// which closes the menu first as a click on it does.
-        /// </summary>
+        // Right-clicks a control and clicks a MainForm item of its menu, which closes first.
         public void Menu(Control control, string item)
         {
             Show(control, 10, 10, "click 3", control.ContextMenuStrip);
@@ -172,23 +153,16 @@ namespace Launch.Tests
             Click(item);
         }
 
-        /// <summary>
-        /// Clicks until the menu shows: under Xvfb a window's first menu sometimes closes at once.
-        /// </summary>
+        // Clicks until the menu shows: under Xvfb a new window's menu sometimes closes at once.
         public static void Show(Control control, int x, int y, string action, ContextMenuStrip menu)
         {
-            for (int i = 0; ; i++)
+            int clicks = 0;
+            Wait(() =>
             {
-                Mouse(control, x, y, action);
-                try
-                {
-                    Wait(() => (bool)control.Invoke(new Func<bool>(() => menu.Visible)), 3);
-                    return;
-                }
-                catch (TimeoutException) when (i < 3)
-                {
-                }
-            }
+                if (clicks++ % 100 == 0)
+                    Mouse(control, x, y, action);
+                return (bool)control.Invoke(new Func<bool>(() => menu.Visible));
+            });
         }
 
         public static string Run(string filename, string arguments)
@@ -199,21 +173,14 @@ namespace Launch.Tests
             return output;
         }
 
-        /// <summary>
-        /// Writes a session file into a new folder.
-        /// </summary>
         public static string Write(AppOptions session, string name = "s.json")
         {
             string filename = Temp(name);
-            Directory.CreateDirectory(Path.GetDirectoryName(filename));
             File.WriteAllText(filename, JsonSerializer.Serialize(session));
             return filename;
         }
 
-        /// <summary>
-        /// A session of two groups: "One" (6 x 2) with a plain tile at (3, 1) and a folder tile at
-        /// (0, 0), and an empty "Two" (4 x 1); with a hotkey, Ctrl + F5.
-        /// </summary>
+        // Group "One" (6 x 2) with a tile at (3, 1) and a folder tile at (0, 0); "Two" (4 x 1).
         public static AppOptions Sample() => new AppOptions
         {
             TilesPerRow = 6,
@@ -221,24 +188,12 @@ namespace Launch.Tests
             ShowToggleHotkey = new ThKeyCodeTextBox.Results { Key = Keys.Control | Keys.F5, ModifierCode = 2, KeyCode = (int)Keys.F5 },
             Groups =
             {
-                new TileGroupModel
-                {
-                    Title = "One",
-                    IsExpanded = true,
-                    GridSize = new Size(6, 2),
-                    Items =
-                    {
-                        new TileModel { Title = "Tool", ProcessFilename = "/bin/true", ProcessArgument = "-x", Position = new Point(3, 1) },
-                        new TileModel { Title = "Folder", IsGroup = true, Items = { new TileModel { Title = "Inner", ProcessFilename = "/bin/echo" } } }
-                    }
-                },
+                new TileGroupModel { Title = "One", IsExpanded = true, GridSize = new Size(6, 2), Items = { new TileModel { Title = "Tool", ProcessFilename = "/bin/true", ProcessArgument = "-x", Position = new Point(3, 1) }, new TileModel { Title = "Folder", IsGroup = true, Items = { new TileModel { Title = "Inner", ProcessFilename = "/bin/echo" } } } } },
                 new TileGroupModel { Title = "Two", IsExpanded = true, GridSize = new Size(4, 1) }
             }
         };
 
-        /// <summary>
-        /// A script that writes "NAME|working directory|arguments" to out.txt beside it.
-        /// </summary>
+        // A script that writes "NAME|working directory|arguments" to out.txt beside it.
         public static string Script(string folder, string name = "tool.sh")
         {
             Directory.CreateDirectory(folder);
@@ -248,13 +203,14 @@ namespace Launch.Tests
             return filename;
         }
 
-        public static string Temp(string name = "") => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), name);
+        // A name in a new folder.
+        public static string Temp(string name = "") => Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, name);
 
         public void Dispose()
         {
             if (Ended)
                 return;
-            // Exit asks first about unsaved changes; the answer is No.
+            // Exit asks about unsaved changes first; the answer is No.
             Wait(() => !Get<bool>("_isBusy"));
             Click("exitToolStripMenuItem1");
             Wait(() =>

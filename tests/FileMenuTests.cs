@@ -37,7 +37,6 @@ namespace Launch.Tests
         public void SaveAsksForAFileOnlyForANewSession()
         {
             string target = App.Temp("n.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
             using var app = new App();
             app.Click("newToolStripMenuItem");
             App.Press("New", "OK");

@@ -11,10 +11,7 @@ namespace Launch.Tests
 {
     public class GroupTests
     {
-        private static AppOptions ThreeGroups() => new AppOptions
-        {
-            Groups = { new TileGroupModel { Title = "A", IsExpanded = true, GridSize = new Size(4, 1) }, new TileGroupModel { Title = "B", IsExpanded = true, GridSize = new Size(4, 1) }, new TileGroupModel { Title = "C", IsExpanded = true, GridSize = new Size(4, 1) } }
-        };
+        private static AppOptions ThreeGroups() => new AppOptions { Groups = "ABC".Select(x => new TileGroupModel { Title = x.ToString(), IsExpanded = true, GridSize = new Size(4, 1) }).ToList() };
 
         [Fact]
         public void GroupMenuMovesAndRemovesTheGroupItWasOpenedOn()

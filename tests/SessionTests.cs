@@ -50,7 +50,6 @@ namespace Launch.Tests
         {
             AppOptions sample = App.Sample();
             string target = App.Temp(name);
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
             using var app = new App();
             app.Open(App.Write(sample));
             app.Click("saveAsToolStripMenuItem");
