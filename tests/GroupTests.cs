@@ -72,7 +72,7 @@ namespace Launch.Tests
             void Row(TileContainer group, string item, int expected)
             {
                 app.Menu(group, item);
-                App.Wait(() => group.Height == expected);
+                Assert.Equal(expected, app.On(() => group.Height));
             }
             Row(one, "addRowToolStripMenuItem", height + 74);
             Row(one, "removeRowToolStripMenuItem", height);
@@ -121,13 +121,14 @@ namespace Launch.Tests
             app.Open(session);
             var group = app.Groups[0];
             var tile = App.Tiles(group)[0];
-            void Drag(int dx, int dy) => App.Mouse(tile, 35, 35, $"keydown shift mousedown 1 mousemove_relative --sync 10 0 mousemove_relative --sync {dx - 10} {dy} mouseup 1 keyup shift");
+            void Drag(int dx, int dy) => App.Mouse(tile, 35, 35, $"keydown shift mousedown 1 mousemove_relative --sync 10 0 mousemove_relative --sync -- {dx - 10} {dy} mouseup 1 keyup shift");
 
-            // (3, 1) to the taken (0, 0) goes back; to the free (5, 0) stays.
-            Drag(-3 * 74, -74);
-            App.Wait(() => app.On(() => group.GetCoord(tile)) == new Point(3, 1));
+            // (3, 1) to the free (5, 0) stays; from there to the taken (0, 0) goes back.
             Drag(2 * 74, -74);
             App.Wait(() => app.On(() => group.GetCoord(tile)) == new Point(5, 0));
+            Drag(-5 * 74, 0);
+            System.Threading.Thread.Sleep(500);
+            Assert.Equal(new Point(5, 0), app.On(() => group.GetCoord(tile)));
 
             app.Get<RyzStudio.Windows.Forms.FileSessionManager>("_fileSessionManager").HasChanged = true;
             app.Click("saveToolStripMenuItem");
