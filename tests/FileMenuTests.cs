@@ -62,7 +62,7 @@ namespace Launch.Tests
             using var app = new App();
             app.Open(App.Write(App.Sample()));
             app.Click("addGroupToolStripMenuItem");
-            App.Wait(() => app.Groups.Count == 3);
+            App.Wait(() => app.Get<RyzStudio.Windows.Forms.FileSessionManager>("_fileSessionManager").HasChanged);
             app.Click("closeToolStripMenuItem");
             App.Press("Save session", "Cancel");
             Assert.Equal(3, app.Groups.Count);

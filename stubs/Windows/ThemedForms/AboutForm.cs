@@ -26,7 +26,7 @@ namespace RyzStudio.Windows.ThemedForms
             UISetup.Dialog(this);
 
             label1.Text = Application.ProductName;
-            label2.Text = "Version " + Application.ProductVersion;
+            label2.Text = "Version " + System.Reflection.Assembly.GetEntryAssembly()?.GetName().Version;
             this.ProductCopyrightStartYear = DateTime.Today.Year;
         }
 
