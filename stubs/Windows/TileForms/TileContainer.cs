@@ -91,7 +91,7 @@ namespace RyzStudio.Windows.TileForms
         {
             UIControl.Invoke(this, container =>
             {
-                tile.Location = new Point(x * Pitch, TitleHeight + y * Pitch);
+                tile.Location = CellLocation(x, y);
                 container.Controls.Add(tile);
                 if (y < rows)
                     return;
@@ -129,7 +129,7 @@ namespace RyzStudio.Windows.TileForms
             int x = centre.X / Pitch;
             int y = centre.Y / Pitch;
             bool isFree = centre.X >= 0 && centre.Y >= 0 && x < columns && y < rows && this.GetTileAt(x, y, tile) == null;
-            tile.Location = isFree ? new Point(x * Pitch, TitleHeight + y * Pitch) : origin;
+            tile.Location = isFree ? CellLocation(x, y) : origin;
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -139,7 +139,7 @@ namespace RyzStudio.Windows.TileForms
             for (int y = 0; isOpen && y < rows; y++)
             {
                 for (int x = 0; x < columns; x++)
-                    e.Graphics.DrawRectangle(Pens.Gainsboro, x * Pitch, TitleHeight + y * Pitch, TileSize - 1, TileSize - 1);
+                    e.Graphics.DrawRectangle(Pens.Gainsboro, new Rectangle(CellLocation(x, y), new Size(TileSize - 1, TileSize - 1)));
             }
             TextRenderer.DrawText(e.Graphics, (isOpen ? "\u25BE " : "\u25B8 ") + this.Title, this.Font, new Rectangle(4, 0, this.Width - 8, TitleHeight), this.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
         }
@@ -154,6 +154,8 @@ namespace RyzStudio.Windows.TileForms
             else if (e.Button == MouseButtons.Left)
                 this.IsOpen = !this.IsOpen;
         }
+
+        private static Point CellLocation(int x, int y) => new Point(x * Pitch, TitleHeight + y * Pitch);
 
         private Tile GetTileAt(int x, int y, Tile except) => this.Controls.OfType<Tile>().FirstOrDefault(t => t != except && this.GetCoord(t) == new Point(x, y));
 
