@@ -126,14 +126,10 @@ public class MainForm : Form
             filename = Path.ChangeExtension(Application.ExecutablePath, "jsonfig");
         }
 
-        if (!string.IsNullOrWhiteSpace(filename) && File.Exists(filename))
+        // With no file, or one that can't be read, the session starts with default options and no
+        // groups, without going through the session manager.
+        if (string.IsNullOrWhiteSpace(filename) || !File.Exists(filename) || !await _fileSessionManager.OpenSession(filename))
         {
-            await _fileSessionManager.OpenSession(filename);
-        }
-        else
-        {
-            // With no file, the session starts with default options and no groups, without going
-            // through the session manager.
             CurrentSession = new AppOptions();
             InvalidateOptions();
         }
@@ -157,10 +153,22 @@ public class MainForm : Form
             return;
         }
 
+        // The close is held while the session manager asks about unsaved changes; once it answers
+        // true (Yes saved, or No), the form closes again. Cancel keeps the program as it was.
+        if (_fileSessionManager.SessionState != FileSessionManager.SessionStateEnum.Close)
+        {
+            e.Cancel = true;
+            _requestExit = await _fileSessionManager.CloseSession();
+            if (_requestExit)
+            {
+                Close();
+            }
+
+            return;
+        }
+
         // The flag is consumed here; every exit path sets it again right before calling Close.
         _requestExit = false;
-
-        await _fileSessionManager.CloseSession();
 
         // A null session or hotkey is treated as a new Results value, so only a set key is
         // unregistered.
@@ -168,6 +176,9 @@ public class MainForm : Form
         {
             User32.UnregisterHotKey(Handle, ToggleHotkeyId);
         }
+
+        // The program ends here, so the tray icon goes too.
+        notifyIcon1.Visible = false;
     }
 
     protected override void WndProc(ref Message m)
@@ -405,14 +416,15 @@ public class MainForm : Form
     }
 
     /// <summary>
-    /// Returns true even if the dialog is cancelled; existing tiles are cleared only on OK.
+    /// Returns false if the dialog is cancelled, so the session stays as it was.
     /// </summary>
     private async Task<bool> fileSessionManager_OnNewSession(FileSessionManager sender)
     {
         return await Task.Run(async () =>
         {
             var form = new NewForm();
-            if (form.ShowDialog() == DialogResult.OK)
+            var isAccepted = form.ShowDialog() == DialogResult.OK;
+            if (isAccepted)
             {
                 var result = form.Result;
 
@@ -430,7 +442,7 @@ public class MainForm : Form
 
             AutoResize();
 
-            return true;
+            return isAccepted;
         });
     }
 
@@ -439,28 +451,28 @@ public class MainForm : Form
         return await Task.Run(async () =>
         {
             // The format comes from the file extension, compared in lower case; formatType is not
-            // used. An unknown extension leaves CurrentSession null and reports a read failure.
+            // used. An unknown extension, or a file that can't be read, reports a read failure and
+            // keeps CurrentSession as it was.
+            AppOptions session = null;
             var extension = Path.GetExtension(filename?.ToLower()?.Trim() ?? string.Empty);
             switch (extension)
             {
                 case ".json":
                 case ".jsonfig":
-                    CurrentSession = JsonSerialiser.DeserialiseFile<AppOptions>(filename);
+                    session = JsonSerialiser.DeserialiseFile<AppOptions>(filename);
                     break;
                 case ".jsnx":
-                    var session = await ZFile.ReadFile<AppOptions>(filename, "Document.json");
-                    CurrentSession = session;
-                    break;
-                default:
-                    CurrentSession = null;
+                    session = await ZFile.ReadFile<AppOptions>(filename, "Document.json");
                     break;
             }
 
-            if (CurrentSession == null)
+            if (session == null)
             {
                 ThMessageBox.Show(this, "Unable to read session", "Load session", MessageBoxButtons.OK, MessageBoxIcon.None);
                 return false;
             }
+
+            CurrentSession = session;
 
             // An empty StartPosition means no position was stored, so a window saved at exactly
             // (0,0) opens wherever Windows places it.
@@ -519,32 +531,18 @@ public class MainForm : Form
             }
 
             CurrentSession.StartPosition = Location;
-            CurrentSession.Height = Height;
+            CurrentSession.Height = ClientSize.Height;
             // Groups are rebuilt from the controls in on-screen order, so the Move commands decide
             // the saved order.
             CurrentSession.Groups = new List<TileGroupModel>();
 
             foreach (var container in flowLayoutPanel1.Controls.OfType<TileContainer>())
             {
-                // The container's Tag is the same TileGroupModel instance that is saved, so this
-                // mutates it in place; containers whose Tag is not a TileGroupModel are skipped.
-                var group = (TileGroupModel)container.Tag;
+                // Containers whose Tag is not a TileGroupModel are skipped.
+                var group = GetTileGroup(container);
                 if (group == null)
                 {
                     continue;
-                }
-
-                // Items are replaced from the live panels on every save, so a group model swapped
-                // in by Edit keeps no tiles of its own.
-                group.Items = new List<TileModel>();
-
-                foreach (var panel in container.Controls.OfType<TilePanel>())
-                {
-                    // Each tile's Position is overwritten with its current grid coordinate before
-                    // saving, so placement is read from the container, not the model.
-                    panel.ModelInfo.Position = container.GetCoord(panel);
-
-                    group.Items.Add(panel.ModelInfo);
                 }
 
                 CurrentSession.Groups.Add(group);
@@ -711,8 +709,8 @@ public class MainForm : Form
             return;
         }
 
-        // The source group is marked expanded too, before it is copied.
-        var group = UIControl.GetTag<TileGroupModel>(container);
+        // The source group is gathered as shown and marked expanded, before it is copied.
+        var group = GetTileGroup(container);
         group.IsExpanded = true;
 
         try
@@ -944,15 +942,49 @@ public class MainForm : Form
             UIControl.Add(flowLayoutPanel1, container);
 
             // A null Items list gives an empty group. Tiles are placed at their stored positions.
+            // Each tile is made on the UI thread, so a folder tile's menu works there.
             foreach (var item in model.Items ?? new List<TileModel>())
             {
-                var panel = new TilePanel();
-                panel.ContextMenuStrip = tileMenu1;
-                panel.LoadInfo(item);
+                UIControl.Invoke(container, x =>
+                {
+                    var panel = new TilePanel();
+                    panel.ContextMenuStrip = tileMenu1;
+                    panel.LoadInfo(item);
 
-                container.Add(panel, item.Position.X, item.Position.Y);
+                    x.Add(panel, item.Position.X, item.Position.Y);
+                });
             }
         });
+    }
+
+    /// <summary>
+    /// The container's Tag is the same TileGroupModel instance, so this updates it in place from
+    /// what the container shows: its open state, grid size and tiles with their grid coordinates.
+    /// </summary>
+    private TileGroupModel GetTileGroup(TileContainer container)
+    {
+        var group = UIControl.GetTag<TileGroupModel>(container);
+        if (group == null)
+        {
+            return null;
+        }
+
+        group.IsExpanded = container.IsOpen;
+        group.GridSize = container.GridSize;
+        // Items are replaced from the live panels, so a group model swapped in by Edit keeps no
+        // tiles of its own.
+        group.Items = new List<TileModel>();
+
+        foreach (var panel in container.Controls.OfType<TilePanel>())
+        {
+            // Each tile's Position is overwritten with its current grid coordinate, so placement
+            // is read from the container, not the model.
+            panel.ModelInfo.Position = container.GetCoord(panel);
+
+            group.Items.Add(panel.ModelInfo);
+        }
+
+        return group;
     }
 
     private void AutoResize()

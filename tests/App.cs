@@ -99,7 +99,9 @@ namespace Launch.Tests
             return form;
         }
 
-        public object Call(string method, params object[] args) => On(() => Form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, args));
+        public object Call(string method, params object[] args) => Call(Form, method, args);
+
+        public object Call(Control target, string method, params object[] args) => On(() => target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args));
 
         public List<TileContainer> Groups => On(() => Get<FlowLayoutPanel>("flowLayoutPanel1").Controls.OfType<TileContainer>().ToList());
 
@@ -172,6 +174,16 @@ namespace Launch.Tests
             process.WaitForExit();
             return output;
         }
+
+        // File > Save, then the file as read back.
+        public AppOptions Save(string session)
+        {
+            Click("saveToolStripMenuItem");
+            Press("Save session", "OK");
+            return Read(session);
+        }
+
+        public static AppOptions Read(string filename) => JsonSerializer.Deserialize<AppOptions>(File.ReadAllText(filename));
 
         public static string Write(AppOptions session, string name = "s.json")
         {

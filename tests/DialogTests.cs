@@ -1,12 +1,7 @@
-using System;
 using System.IO;
-using System.Linq;
-using System.Text.Json;
 using System.Windows.Forms;
 using RokettoLaunch;
-using RokettoLaunch.Models;
 using RyzStudio.Runtime.InteropServices;
-using RyzStudio.Windows.ThemedForms;
 using RyzStudio.Windows.ThemedForms.ButtonTextBox;
 using Xunit;
 
@@ -42,10 +37,7 @@ namespace Launch.Tests
             Assert.False(User32.RegisterHotKey(app.On(() => app.Form.Handle), 1, 0, 0));
             Assert.Equal(2, app.Form.CurrentSession.Groups.Count);
 
-            app.Get<RyzStudio.Windows.Forms.FileSessionManager>("_fileSessionManager").HasChanged = true;
-            app.Click("saveToolStripMenuItem");
-            App.Press("Save session", "OK");
-            var saved = JsonSerializer.Deserialize<AppOptions>(File.ReadAllText(session));
+            var saved = app.Save(session);
             Assert.Equal((Keys.F6, true, false, true), ((Keys)saved.ShowToggleHotkey.KeyCode, saved.AlwaysOnTop, saved.HideOnClose, saved.HideOnExecute));
 
             app.Click("optionsToolStripMenuItem");
@@ -131,9 +123,7 @@ namespace Launch.Tests
                 Ok(f);
             });
             App.Wait(() => group.Title == "Renamed");
-            app.Click("saveToolStripMenuItem");
-            App.Press("Save session", "OK");
-            var saved = JsonSerializer.Deserialize<AppOptions>(File.ReadAllText(session)).Groups[0];
+            var saved = app.Save(session).Groups[0];
             Assert.Equal(("Renamed", new System.Drawing.Size(6, 2), 2), (saved.Title, saved.GridSize, saved.Items.Count));
             Assert.Equal(size, group.Size);
         }

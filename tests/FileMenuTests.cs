@@ -1,9 +1,9 @@
+using System;
 using System.IO;
-using System.Linq;
-using System.Text.Json;
 using System.Windows.Forms;
 using RokettoLaunch;
 using RokettoLaunch.Models;
+using RyzStudio.Windows.Forms;
 using RyzStudio.Windows.ThemedForms;
 using Xunit;
 
@@ -15,6 +15,11 @@ namespace Launch.Tests
         public void NewMakesTheChosenGroupsAndCancelKeepsWhatWasShown()
         {
             using var app = new App();
+            app.Open(App.Write(App.Sample()));
+            app.Click("newToolStripMenuItem");
+            App.Press("New", "Cancel");
+            Assert.Equal("s - Launch", app.Form.Text);
+
             app.Click("newToolStripMenuItem");
             App.Answer<NewForm>(f =>
             {
@@ -30,7 +35,7 @@ namespace Launch.Tests
             app.Click("newToolStripMenuItem");
             App.Press("Save session", "No");
             App.Press("New", "Cancel");
-            Assert.Equal(3, app.Groups.Count);
+            Assert.Equal((3, "New Session - Launch"), (app.Groups.Count, app.Form.Text));
         }
 
         [Fact]
@@ -53,7 +58,7 @@ namespace Launch.Tests
             App.Wait(() => app.Call("menuStrip1_MenuActivate", null, null) == null && save.Enabled);
             app.Click("saveToolStripMenuItem");
             Assert.Equal("Session saved!", App.Press("Save session", "OK"));
-            Assert.Equal(2, JsonSerializer.Deserialize<AppOptions>(File.ReadAllText(target)).Groups.Count);
+            Assert.Equal(2, App.Read(target).Groups.Count);
         }
 
         [Fact]
@@ -62,7 +67,7 @@ namespace Launch.Tests
             using var app = new App();
             app.Open(App.Write(App.Sample()));
             app.Click("addGroupToolStripMenuItem");
-            App.Wait(() => app.Get<RyzStudio.Windows.Forms.FileSessionManager>("_fileSessionManager").HasChanged);
+            App.Wait(() => app.Get<FileSessionManager>("_fileSessionManager").HasChanged);
             app.Click("closeToolStripMenuItem");
             App.Press("Save session", "Cancel");
             Assert.Equal(3, app.Groups.Count);
@@ -74,18 +79,30 @@ namespace Launch.Tests
             Assert.Empty(app.Groups);
         }
 
+        // Each exit asks first: Cancel keeps the program; Yes saves, then it ends.
         [Theory]
         [InlineData("exitToolStripMenuItem2")]
         [InlineData("exitToolStripMenuItem1")]
+        [InlineData(null)]
         public void ClosingOnlyHidesButExitEndsTheProgram(string exit)
         {
+            string session = App.Write(App.Sample());
             using var app = new App();
+            app.Open(session);
             app.On(() => app.Form.Close());
             Assert.False(app.On(() => app.Form.Visible));
-            Assert.False(app.Ended);
+            app.Click("addGroupToolStripMenuItem");
+            App.Wait(() => app.Groups.Count == 3);
 
-            app.Click(exit);
+            void Exit() => app.Form.BeginInvoke(exit == null ? () => app.Call("WndProc", Message.Create(app.Form.Handle, 0x11, IntPtr.Zero, IntPtr.Zero)) : new MethodInvoker(app.Get<ToolStripItem>(exit).PerformClick));
+            Exit();
+            App.Press("Save session", "Cancel");
+            Assert.Equal((false, 3), (app.Ended, app.Groups.Count));
+            Exit();
+            App.Press("Save session", "Yes");
+            Assert.Equal("Session saved!", App.Press("Save session", "OK"));
             App.Wait(() => app.Ended);
+            Assert.Equal(3, App.Read(session).Groups.Count);
         }
     }
 }

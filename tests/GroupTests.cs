@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Windows.Forms;
 using RokettoLaunch.Models;
 using RyzStudio.Windows.TileForms;
@@ -30,10 +29,7 @@ namespace Launch.Tests
             Command("A", "bottomToolStripMenuItem", "CBA");
             Command("B", "upToolStripMenuItem", "BCA");
             Command("C", "removeToolStripMenuItem", "BA");
-
-            app.Click("saveToolStripMenuItem");
-            App.Press("Save session", "OK");
-            Assert.Equal(new[] { "B", "A" }, JsonSerializer.Deserialize<AppOptions>(File.ReadAllText(session)).Groups.Select(x => x.Title));
+            Assert.Equal(new[] { "B", "A" }, app.Save(session).Groups.Select(x => x.Title));
         }
 
         [Fact]
@@ -62,10 +58,11 @@ namespace Launch.Tests
         }
 
         [Fact]
-        public void RowCommandsChangeTheHeightButKeepRowsThatHoldTiles()
+        public void RowCommandsChangeTheHeightButKeepRowsThatHoldTilesAndAreSaved()
         {
+            string session = App.Write(App.Sample());
             using var app = new App();
-            app.Open(App.Write(App.Sample()));
+            app.Open(session);
             var one = app.Groups[0];
             var two = app.Groups[1];
             int height = 24 + 2 * 74 - 4;
@@ -79,19 +76,22 @@ namespace Launch.Tests
             // Row 2 holds a tile, and one row is the least.
             Row(one, "removeRowToolStripMenuItem", height);
             Row(two, "removeRowToolStripMenuItem", two.Height);
+            Row(one, "addRowToolStripMenuItem", height + 74);
+            Assert.Equal(new[] { new Size(6, 3), new Size(4, 1) }, app.Save(session).Groups.Select(x => x.GridSize));
         }
 
         [Fact]
-        public void DuplicateAddsACopyOfTheGroupWithItsTilesBelow()
+        public void DuplicateAddsACopyOfTheGroupWithItsTilesAsShownBelow()
         {
             using var app = new App();
             app.Open(App.Write(App.Sample()));
+            App.Mouse(app.Groups[0], 5 * 74 + 35, 24 + 35, "click 2");
+            App.Wait(() => App.Tiles(app.Groups[0]).Count == 3);
             app.Menu(app.Groups[0], "toolStripMenuItem5");
-            App.Wait(() => app.Groups.Count == 3 && App.Tiles(app.Groups[2]).Count == 2);
+            App.Wait(() => app.Groups.Count == 3 && App.Tiles(app.Groups[2]).Count == 3);
             var copy = app.Groups[2];
-            Assert.Equal("One", copy.Title);
-            Assert.Equal(app.Groups[0].Size, copy.Size);
-            Assert.Equal(new[] { new Point(3, 1), new Point(0, 0) }, App.Tiles(copy).Select(x => app.On(() => copy.GetCoord(x))));
+            Assert.Equal(("One", app.Groups[0].Size), (copy.Title, copy.Size));
+            Assert.Equal(new[] { new Point(3, 1), new Point(0, 0), new Point(1, 0) }, App.Tiles(copy).Select(x => app.On(() => copy.GetCoord(x))));
             Assert.NotSame(app.Groups[0].Tag, copy.Tag);
         }
 
@@ -130,10 +130,7 @@ namespace Launch.Tests
             System.Threading.Thread.Sleep(500);
             Assert.Equal(new Point(5, 0), app.On(() => group.GetCoord(tile)));
 
-            app.Get<RyzStudio.Windows.Forms.FileSessionManager>("_fileSessionManager").HasChanged = true;
-            app.Click("saveToolStripMenuItem");
-            App.Press("Save session", "OK");
-            Assert.Contains(JsonSerializer.Deserialize<AppOptions>(File.ReadAllText(session)).Groups[0].Items, x => x.Title == "Tool" && x.Position == new Point(5, 0));
+            Assert.Contains(app.Save(session).Groups[0].Items, x => x.Title == "Tool" && x.Position == new Point(5, 0));
         }
 
         [Fact]
@@ -144,7 +141,7 @@ namespace Launch.Tests
             using var app = new App();
             app.Open(App.Write(App.Sample()));
             var tiles = App.Tiles(app.Groups[0]);
-            void Drop(Control tile, params string[] files) => app.On(() => tile.GetType().GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tile, new object[] { new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link) }));
+            void Drop(Control tile, params string[] files) => app.Call(tile, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
 
             Drop(tiles[0], exe, script);
             Assert.Equal(("Launch", exe), (tiles[0].Title, tiles[0].ModelInfo.ProcessFilename));
@@ -156,16 +153,18 @@ namespace Launch.Tests
         }
 
         [Fact]
-        public void ClosedGroupShowsOnlyItsBarUntilItIsClicked()
+        public void ClosedGroupShowsOnlyItsBarUntilItIsClickedAndSaveWritesWhatIsShown()
         {
-            var session = App.Sample();
-            session.Groups[1].IsExpanded = false;
+            var sample = App.Sample();
+            sample.Groups[1].IsExpanded = false;
+            string session = App.Write(sample);
             using var app = new App();
-            app.Open(App.Write(session));
+            app.Open(session);
             var group = app.Groups[1];
             Assert.True(group.Height < 70);
             App.Mouse(group, 10, 10, "click 1");
             App.Wait(() => group.Height == 24 + 70);
+            Assert.Equal(new[] { true, true }, app.Save(session).Groups.Select(x => x.IsExpanded));
         }
     }
 }

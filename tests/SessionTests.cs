@@ -4,17 +4,15 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Windows.Forms;
-using RokettoLaunch;
 using RokettoLaunch.Models;
 using RyzStudio.Runtime.InteropServices;
-using RyzStudio.Windows.TileForms;
 using Xunit;
 
 namespace Launch.Tests
 {
     public class SessionTests
     {
-        private static string Saved(AppOptions x) => JsonSerializer.Serialize(new { x.Groups, x.ShowToggleHotkey, x.AlwaysOnTop, x.TilesPerRow, x.ShowBigIcons, x.HideOnClose, x.HideOnExecute });
+        private static string Saved(AppOptions x) => JsonSerializer.Serialize(new { x.Groups, x.ShowToggleHotkey, x.AlwaysOnTop, x.TilesPerRow, x.ShowBigIcons, x.HideOnClose, x.HideOnExecute, x.Height });
 
         [Theory]
         [InlineData("-o")]
@@ -49,6 +47,7 @@ namespace Launch.Tests
         public void SaveAsThenOpenKeepsTheWholeSession(string name)
         {
             AppOptions sample = App.Sample();
+            sample.Height = 400;
             string target = App.Temp(name);
             using var app = new App();
             app.Open(App.Write(sample));
@@ -65,21 +64,26 @@ namespace Launch.Tests
             Assert.Equal(new[] { "Tool", "Folder" }, App.Tiles(app.Groups[0]).Select(x => x.Title));
         }
 
+        // A failed read keeps the shown session: Add Group and Save use its options.
         [Fact]
         public void OtherExtensionsAreNeitherReadNorWritten()
         {
+            string session = App.Write(App.Sample());
             using var app = new App();
+            app.Open(session);
             app.Click("openToolStripMenuItem");
             App.ChooseFile(App.Write(App.Sample(), "s.txt"));
             Assert.Equal("Unable to read session", App.Press("Load session", "OK"));
-            Assert.Empty(app.Groups);
+            app.Click("addGroupToolStripMenuItem");
+            App.Wait(() => app.Groups.Count == 3);
 
-            app.Open(App.Write(App.Sample()));
-            string target = Path.ChangeExtension(App.Write(App.Sample()), ".txt");
+            string target = App.Temp("b.txt");
             app.Click("saveAsToolStripMenuItem");
             App.ChooseFile(target);
             Assert.Equal("Unable to save session", App.Press("Save session", "OK"));
             Assert.False(File.Exists(target));
+            var saved = app.Save(session);
+            Assert.Equal((6, false, new System.Drawing.Size(6, 1)), (saved.TilesPerRow, saved.HideOnExecute, saved.Groups[2].GridSize));
         }
 
         [Fact]
@@ -111,8 +115,9 @@ namespace Launch.Tests
             app.Open(App.Write(session));
             var folderTile = App.Tiles(app.Groups[0])[1];
 
+            // The menu opens at the click, so its first item lies just below and right of it.
             App.Show(folderTile, 35, 35, "click 1", folderTile.LeftContextMenuStrip);
-            app.On(() => folderTile.LeftContextMenuStrip.Items[0].PerformClick());
+            App.Mouse(folderTile, 55, 45, "click 1");
             App.Wait(() => File.Exists(Path.Combine(Path.GetDirectoryName(script), "out.txt")));
         }
 

@@ -47,6 +47,7 @@ namespace RyzStudio.Windows.TileForms
             {
                 isOpen = value;
                 this.UpdateHeight();
+                this.Invalidate();
             }
         }
 
@@ -57,6 +58,11 @@ namespace RyzStudio.Windows.TileForms
         }
 
         public int PaddingBottom { get; set; }
+
+        /// <summary>
+        /// Columns by rows.
+        /// </summary>
+        public Size GridSize => new Size(columns, rows);
 
         /// <summary>
         /// The height follows the rows: it grows when a tile lands in a row past the last.
