@@ -205,12 +205,12 @@ namespace Launch.Tests
             }
         };
 
-        // A script that writes "NAME|working directory|arguments" to out.txt beside it.
+        // A script that adds "NAME|working directory|arguments" to out.txt beside it.
         public static string Script(string folder, string name = "tool.sh")
         {
             Directory.CreateDirectory(folder);
             string filename = Path.Combine(folder, name);
-            File.WriteAllText(filename, $"#!/bin/sh\necho \"{name}|$PWD|$*\" > \"{folder}/out.txt\"\n");
+            File.WriteAllText(filename, $"#!/bin/sh\necho \"{name}|$PWD|$*\" >> \"{folder}/out.txt\"\n");
             Run("chmod", $"+x \"{filename}\"");
             return filename;
         }

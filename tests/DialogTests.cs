@@ -72,8 +72,8 @@ namespace Launch.Tests
             app.Menu(tile, "editToolStripMenuItem1");
             App.Answer<EditTileForm>(f => Fill(f, "Edited", script));
             App.Wait(() => tile.Title == "Edited");
-            App.Mouse(tile, 35, 35, "click 1");
-            App.Wait(() => File.Exists(Path.Combine(Path.GetDirectoryName(script), "out.txt")));
+            App.Mouse(tile, 35, 35, "click --repeat 2 1 sleep 1");
+            Assert.Single(File.ReadAllLines(Path.Combine(Path.GetDirectoryName(script), "out.txt")));
         }
 
         [Fact]

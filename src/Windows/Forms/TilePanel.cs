@@ -51,8 +51,7 @@ namespace RokettoLaunch.Windows.Forms
 
         protected override void OnDragOver(DragEventArgs e)
         {
-            // This calls the base drop handler, not the drag-over one, on every drag-over event.
-            base.OnDragDrop(e);
+            base.OnDragOver(e);
             // Only file drops are accepted, and they are shown as a link.
             e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Link : DragDropEffects.None;
         }
@@ -109,7 +108,8 @@ namespace RokettoLaunch.Windows.Forms
             base.OnMouseDoubleClick(e);
             if (Control.ModifierKeys == Keys.Shift)
                 return;
-            if (e.Button == MouseButtons.Left)
+            // A real double click (Clicks 2) follows a click that has launched the tile already.
+            if (e.Button == MouseButtons.Left && e.Clicks < 2)
                 this.Execute(model: this.ModelInfo);
         }
 
