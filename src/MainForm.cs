@@ -59,19 +59,19 @@ public class MainForm : Form
     private ToolStripMenuItem viewHelpToolStripMenuItem1;
     private ToolStripSeparator toolStripMenuItem16;
     private ToolStripMenuItem aboutToolStripMenuItem1;
-    private ToolStripMenuItem toolStripMenuItem1;
+    private ToolStripMenuItem editToolStripMenuItem2;
     private ToolStripMenuItem addGroupToolStripMenuItem;
     private ContextMenuStrip tileContainerMenu1;
-    private ToolStripMenuItem addGroupToolStripMenuItem1;
+    private ToolStripMenuItem addTileToolStripMenuItem;
     private ToolStripMenuItem editToolStripMenuItem;
     private ToolStripMenuItem removeToolStripMenuItem;
     private FlowLayoutPanel flowLayoutPanel1;
     private ToolStripSeparator toolStripSeparator1;
-    private ToolStripMenuItem toolStripMenuItem2;
+    private ToolStripMenuItem rowToolStripMenuItem;
     private ToolStripSeparator toolStripSeparator2;
-    private ToolStripMenuItem toolStripMenuItem3;
+    private ToolStripMenuItem moveToolStripMenuItem;
     private ToolStripSeparator toolStripSeparator3;
-    private ToolStripMenuItem toolStripMenuItem4;
+    private ToolStripMenuItem addFolderToolStripMenuItem;
     private ToolStripMenuItem addRowToolStripMenuItem;
     private ToolStripMenuItem removeRowToolStripMenuItem;
     private ToolStripMenuItem topToolStripMenuItem;
@@ -79,11 +79,11 @@ public class MainForm : Form
     private ToolStripMenuItem downToolStripMenuItem;
     private ToolStripMenuItem bottomToolStripMenuItem;
     private Panel panel1;
-    private ToolStripMenuItem toolStripMenuItem5;
+    private ToolStripMenuItem duplicateToolStripMenuItem;
     private ContextMenuStrip tileMenu1;
     private ToolStripMenuItem editToolStripMenuItem1;
     private ToolStripMenuItem removeToolStripMenuItem1;
-    private ToolStripMenuItem toolStripMenuItem6;
+    private ToolStripMenuItem duplicateToolStripMenuItem1;
     private ToolStripSeparator toolStripSeparator4;
 
     public MainForm()
@@ -626,7 +626,7 @@ public class MainForm : Form
         });
     }
 
-    private void addGroupToolStripMenuItem1_Click(object sender, EventArgs e)
+    private void addTileToolStripMenuItem_Click(object sender, EventArgs e)
     {
         // One context menu serves every container, so the target comes from the menu's owner
         // rather than a field.
@@ -653,10 +653,10 @@ public class MainForm : Form
     }
 
     /// <summary>
-    /// Despite the name, this is "Add Group" in the container menu. It adds a folder tile inside
-    /// this container, not a new container.
+    /// "Add Group" in the container menu adds a folder tile inside this container, not a new
+    /// container.
     /// </summary>
-    private void toolStripMenuItem4_Click(object sender, EventArgs e)
+    private void addFolderToolStripMenuItem_Click(object sender, EventArgs e)
     {
         var container = UIControl.GetOwner<TileContainer>((ToolStripMenuItem)sender);
         if (container == null)
@@ -701,7 +701,7 @@ public class MainForm : Form
         }
     }
 
-    private async void toolStripMenuItem5_Click(object sender, EventArgs e)
+    private async void duplicateToolStripMenuItem_Click(object sender, EventArgs e)
     {
         var container = UIControl.GetOwner<TileContainer>((ToolStripMenuItem)sender);
         if (container == null)
@@ -853,7 +853,7 @@ public class MainForm : Form
         }
     }
 
-    private void toolStripMenuItem6_Click(object sender, EventArgs e)
+    private void duplicateToolStripMenuItem1_Click(object sender, EventArgs e)
     {
         var panel = UIControl.GetOwner<TilePanel>((ToolStripMenuItem)sender);
         if (panel == null)
@@ -1051,7 +1051,7 @@ public class MainForm : Form
         saveAsToolStripMenuItem = new ToolStripMenuItem();
         toolStripMenuItem15 = new ToolStripSeparator();
         exitToolStripMenuItem2 = new ToolStripMenuItem();
-        toolStripMenuItem1 = new ToolStripMenuItem();
+        editToolStripMenuItem2 = new ToolStripMenuItem();
         addGroupToolStripMenuItem = new ToolStripMenuItem();
         viewToolStripMenuItem = new ToolStripMenuItem();
         showBigIconsToolStripMenuItem = new ToolStripMenuItem();
@@ -1063,16 +1063,16 @@ public class MainForm : Form
         toolStripMenuItem16 = new ToolStripSeparator();
         aboutToolStripMenuItem1 = new ToolStripMenuItem();
         tileContainerMenu1 = new ContextMenuStrip(components);
-        addGroupToolStripMenuItem1 = new ToolStripMenuItem();
-        toolStripMenuItem4 = new ToolStripMenuItem();
+        addTileToolStripMenuItem = new ToolStripMenuItem();
+        addFolderToolStripMenuItem = new ToolStripMenuItem();
         editToolStripMenuItem = new ToolStripMenuItem();
-        toolStripMenuItem5 = new ToolStripMenuItem();
+        duplicateToolStripMenuItem = new ToolStripMenuItem();
         toolStripSeparator1 = new ToolStripSeparator();
-        toolStripMenuItem2 = new ToolStripMenuItem();
+        rowToolStripMenuItem = new ToolStripMenuItem();
         addRowToolStripMenuItem = new ToolStripMenuItem();
         removeRowToolStripMenuItem = new ToolStripMenuItem();
         toolStripSeparator2 = new ToolStripSeparator();
-        toolStripMenuItem3 = new ToolStripMenuItem();
+        moveToolStripMenuItem = new ToolStripMenuItem();
         topToolStripMenuItem = new ToolStripMenuItem();
         upToolStripMenuItem = new ToolStripMenuItem();
         downToolStripMenuItem = new ToolStripMenuItem();
@@ -1083,7 +1083,7 @@ public class MainForm : Form
         panel1 = new Panel();
         tileMenu1 = new ContextMenuStrip(components);
         editToolStripMenuItem1 = new ToolStripMenuItem();
-        toolStripMenuItem6 = new ToolStripMenuItem();
+        duplicateToolStripMenuItem1 = new ToolStripMenuItem();
         toolStripSeparator4 = new ToolStripSeparator();
         removeToolStripMenuItem1 = new ToolStripMenuItem();
         contextMenuStrip2.SuspendLayout();
@@ -1126,7 +1126,7 @@ public class MainForm : Form
         //
         // menuStrip1
         //
-        menuStrip1.Items.AddRange(new ToolStripItem[] { fileToolStripMenuItem, toolStripMenuItem1, viewToolStripMenuItem, toolsToolStripMenuItem, helpToolStripMenuItem1 });
+        menuStrip1.Items.AddRange(new ToolStripItem[] { fileToolStripMenuItem, editToolStripMenuItem2, viewToolStripMenuItem, toolsToolStripMenuItem, helpToolStripMenuItem1 });
         menuStrip1.Location = new Point(0, 0);
         menuStrip1.Name = "menuStrip1";
         menuStrip1.Size = new Size(404, 24);
@@ -1203,12 +1203,12 @@ public class MainForm : Form
         exitToolStripMenuItem2.Text = "E&xit";
         exitToolStripMenuItem2.Click += exitToolStripMenuItem2_Click;
         //
-        // toolStripMenuItem1
+        // editToolStripMenuItem2
         //
-        toolStripMenuItem1.DropDownItems.AddRange(new ToolStripItem[] { addGroupToolStripMenuItem });
-        toolStripMenuItem1.Name = "toolStripMenuItem1";
-        toolStripMenuItem1.Size = new Size(39, 20);
-        toolStripMenuItem1.Text = "&Edit";
+        editToolStripMenuItem2.DropDownItems.AddRange(new ToolStripItem[] { addGroupToolStripMenuItem });
+        editToolStripMenuItem2.Name = "editToolStripMenuItem2";
+        editToolStripMenuItem2.Size = new Size(39, 20);
+        editToolStripMenuItem2.Text = "&Edit";
         //
         // addGroupToolStripMenuItem
         //
@@ -1284,23 +1284,23 @@ public class MainForm : Form
         //
         // tileContainerMenu1
         //
-        tileContainerMenu1.Items.AddRange(new ToolStripItem[] { addGroupToolStripMenuItem1, toolStripMenuItem4, editToolStripMenuItem, toolStripMenuItem5, toolStripSeparator1, toolStripMenuItem2, toolStripSeparator2, toolStripMenuItem3, toolStripSeparator3, removeToolStripMenuItem });
+        tileContainerMenu1.Items.AddRange(new ToolStripItem[] { addTileToolStripMenuItem, addFolderToolStripMenuItem, editToolStripMenuItem, duplicateToolStripMenuItem, toolStripSeparator1, rowToolStripMenuItem, toolStripSeparator2, moveToolStripMenuItem, toolStripSeparator3, removeToolStripMenuItem });
         tileContainerMenu1.Name = "tileContainerMenu1";
         tileContainerMenu1.Size = new Size(133, 176);
         //
-        // addGroupToolStripMenuItem1
+        // addTileToolStripMenuItem
         //
-        addGroupToolStripMenuItem1.Name = "addGroupToolStripMenuItem1";
-        addGroupToolStripMenuItem1.Size = new Size(132, 22);
-        addGroupToolStripMenuItem1.Text = "&Add Tile";
-        addGroupToolStripMenuItem1.Click += addGroupToolStripMenuItem1_Click;
+        addTileToolStripMenuItem.Name = "addTileToolStripMenuItem";
+        addTileToolStripMenuItem.Size = new Size(132, 22);
+        addTileToolStripMenuItem.Text = "&Add Tile";
+        addTileToolStripMenuItem.Click += addTileToolStripMenuItem_Click;
         //
-        // toolStripMenuItem4
+        // addFolderToolStripMenuItem
         //
-        toolStripMenuItem4.Name = "toolStripMenuItem4";
-        toolStripMenuItem4.Size = new Size(132, 22);
-        toolStripMenuItem4.Text = "Add &Group";
-        toolStripMenuItem4.Click += toolStripMenuItem4_Click;
+        addFolderToolStripMenuItem.Name = "addFolderToolStripMenuItem";
+        addFolderToolStripMenuItem.Size = new Size(132, 22);
+        addFolderToolStripMenuItem.Text = "Add &Group";
+        addFolderToolStripMenuItem.Click += addFolderToolStripMenuItem_Click;
         //
         // editToolStripMenuItem
         //
@@ -1309,24 +1309,24 @@ public class MainForm : Form
         editToolStripMenuItem.Text = "&Edit";
         editToolStripMenuItem.Click += editToolStripMenuItem_Click;
         //
-        // toolStripMenuItem5
+        // duplicateToolStripMenuItem
         //
-        toolStripMenuItem5.Name = "toolStripMenuItem5";
-        toolStripMenuItem5.Size = new Size(132, 22);
-        toolStripMenuItem5.Text = "&Duplicate";
-        toolStripMenuItem5.Click += toolStripMenuItem5_Click;
+        duplicateToolStripMenuItem.Name = "duplicateToolStripMenuItem";
+        duplicateToolStripMenuItem.Size = new Size(132, 22);
+        duplicateToolStripMenuItem.Text = "&Duplicate";
+        duplicateToolStripMenuItem.Click += duplicateToolStripMenuItem_Click;
         //
         // toolStripSeparator1
         //
         toolStripSeparator1.Name = "toolStripSeparator1";
         toolStripSeparator1.Size = new Size(129, 6);
         //
-        // toolStripMenuItem2
+        // rowToolStripMenuItem
         //
-        toolStripMenuItem2.DropDownItems.AddRange(new ToolStripItem[] { addRowToolStripMenuItem, removeRowToolStripMenuItem });
-        toolStripMenuItem2.Name = "toolStripMenuItem2";
-        toolStripMenuItem2.Size = new Size(132, 22);
-        toolStripMenuItem2.Text = "Ro&w";
+        rowToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { addRowToolStripMenuItem, removeRowToolStripMenuItem });
+        rowToolStripMenuItem.Name = "rowToolStripMenuItem";
+        rowToolStripMenuItem.Size = new Size(132, 22);
+        rowToolStripMenuItem.Text = "Ro&w";
         //
         // addRowToolStripMenuItem
         //
@@ -1347,12 +1347,12 @@ public class MainForm : Form
         toolStripSeparator2.Name = "toolStripSeparator2";
         toolStripSeparator2.Size = new Size(129, 6);
         //
-        // toolStripMenuItem3
+        // moveToolStripMenuItem
         //
-        toolStripMenuItem3.DropDownItems.AddRange(new ToolStripItem[] { topToolStripMenuItem, upToolStripMenuItem, downToolStripMenuItem, bottomToolStripMenuItem });
-        toolStripMenuItem3.Name = "toolStripMenuItem3";
-        toolStripMenuItem3.Size = new Size(132, 22);
-        toolStripMenuItem3.Text = "&Move";
+        moveToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { topToolStripMenuItem, upToolStripMenuItem, downToolStripMenuItem, bottomToolStripMenuItem });
+        moveToolStripMenuItem.Name = "moveToolStripMenuItem";
+        moveToolStripMenuItem.Size = new Size(132, 22);
+        moveToolStripMenuItem.Text = "&Move";
         //
         // topToolStripMenuItem
         //
@@ -1421,7 +1421,7 @@ public class MainForm : Form
         //
         // tileMenu1
         //
-        tileMenu1.Items.AddRange(new ToolStripItem[] { editToolStripMenuItem1, toolStripMenuItem6, toolStripSeparator4, removeToolStripMenuItem1 });
+        tileMenu1.Items.AddRange(new ToolStripItem[] { editToolStripMenuItem1, duplicateToolStripMenuItem1, toolStripSeparator4, removeToolStripMenuItem1 });
         tileMenu1.Name = "tileMenu1";
         tileMenu1.Size = new Size(125, 76);
         //
@@ -1432,12 +1432,12 @@ public class MainForm : Form
         editToolStripMenuItem1.Text = "&Edit";
         editToolStripMenuItem1.Click += editToolStripMenuItem1_Click;
         //
-        // toolStripMenuItem6
+        // duplicateToolStripMenuItem1
         //
-        toolStripMenuItem6.Name = "toolStripMenuItem6";
-        toolStripMenuItem6.Size = new Size(124, 22);
-        toolStripMenuItem6.Text = "&Duplicate";
-        toolStripMenuItem6.Click += toolStripMenuItem6_Click;
+        duplicateToolStripMenuItem1.Name = "duplicateToolStripMenuItem1";
+        duplicateToolStripMenuItem1.Size = new Size(124, 22);
+        duplicateToolStripMenuItem1.Text = "&Duplicate";
+        duplicateToolStripMenuItem1.Click += duplicateToolStripMenuItem1_Click;
         //
         // toolStripSeparator4
         //

@@ -215,7 +215,6 @@ namespace Launch.Tests
             return filename;
         }
 
-        // A name in a new folder.
         public static string Temp(string name = "") => Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, name);
 
         public void Dispose()

@@ -63,7 +63,7 @@ namespace Launch.Tests
             using var app = new App();
             app.Open(App.Write(App.Sample()));
             var group = app.Groups[1];
-            app.Menu(group, "addGroupToolStripMenuItem1");
+            app.Menu(group, "addTileToolStripMenuItem");
             App.Answer<EditTileForm>(f => Fill(f, "Added", "/bin/true"));
             App.Wait(() => App.Tiles(group).Count == 1);
             var tile = App.Tiles(group)[0];
@@ -82,7 +82,7 @@ namespace Launch.Tests
             using var app = new App();
             app.Open(App.Write(App.Sample()));
             var group = app.Groups[1];
-            app.Menu(group, "toolStripMenuItem4");
+            app.Menu(group, "addFolderToolStripMenuItem");
             App.Answer<EditTileFolderForm>(f =>
             {
                 App.Get<TextBox>(f, "textBox1").Text = "Tools";
@@ -134,7 +134,7 @@ namespace Launch.Tests
             using var app = new App();
             app.Open(App.Write(App.Sample()));
             var group = app.Groups[1];
-            app.Menu(group, "addGroupToolStripMenuItem1");
+            app.Menu(group, "addTileToolStripMenuItem");
             App.Answer<EditTileForm>(f => Fill(f, "", ""));
             App.Wait(() => App.Tiles(group).Count == 1);
             var tile = App.Tiles(group)[0];

@@ -87,7 +87,7 @@ namespace Launch.Tests
             app.Open(App.Write(App.Sample()));
             App.Mouse(app.Groups[0], 5 * 74 + 35, 24 + 35, "click 2");
             App.Wait(() => App.Tiles(app.Groups[0]).Count == 3);
-            app.Menu(app.Groups[0], "toolStripMenuItem5");
+            app.Menu(app.Groups[0], "duplicateToolStripMenuItem");
             App.Wait(() => app.Groups.Count == 3 && App.Tiles(app.Groups[2]).Count == 3);
             var copy = app.Groups[2];
             Assert.Equal(("One", app.Groups[0].Size), (copy.Title, copy.Size));
@@ -101,7 +101,7 @@ namespace Launch.Tests
             using var app = new App();
             app.Open(App.Write(App.Sample()));
             var group = app.Groups[0];
-            app.Menu(App.Tiles(group)[0], "toolStripMenuItem6");
+            app.Menu(App.Tiles(group)[0], "duplicateToolStripMenuItem1");
             App.Wait(() => App.Tiles(group).Count == 3);
             var copy = App.Tiles(group)[2];
             Assert.Equal(("Tool", "/bin/true", new Point(1, 0)), (copy.Title, copy.ModelInfo.ProcessFilename, app.On(() => group.GetCoord(copy))));
