@@ -867,7 +867,7 @@ public class MainForm : Form
             return;
         }
 
-        var model = new TileModel();
+        TileModel model;
 
         try
         {

@@ -38,7 +38,7 @@ namespace RokettoLaunch
             // label1
             // 
             label1.AutoSize = true;
-            label1.BackColor = System.Drawing.Color.Transparent;;
+            label1.BackColor = System.Drawing.Color.Transparent;
             label1.ForeColor = System.Drawing.SystemColors.ControlText;
             label1.Location = new System.Drawing.Point(10, 20);
             label1.Margin = new System.Windows.Forms.Padding(0);
@@ -82,7 +82,7 @@ namespace RokettoLaunch
             // label2
             // 
             label2.AutoSize = true;
-            label2.BackColor = System.Drawing.Color.Transparent;;
+            label2.BackColor = System.Drawing.Color.Transparent;
             label2.ForeColor = System.Drawing.SystemColors.ControlText;
             label2.Location = new System.Drawing.Point(10, 63);
             label2.Margin = new System.Windows.Forms.Padding(0);

@@ -179,13 +179,13 @@ namespace RokettoLaunch.Models
                 }
             }
 
-            string lastFolder = this.GetFirstPath(value: value);
-            if (lastFolder == null)
+            string firstFolder = this.GetFirstPath(value: value);
+            if (firstFolder == null)
                 return value;
 
             // Version is overwritten with the folder just picked.
-            this.Version = lastFolder;
-            return tokens.Item1 + lastFolder + tokens.Item2;
+            this.Version = firstFolder;
+            return tokens.Item1 + firstFolder + tokens.Item2;
         }
         private string ResolveLastPath(string value)
         {
